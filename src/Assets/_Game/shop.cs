@@ -55,6 +55,10 @@ public class shop : MonoBehaviour
         {
             boughtCars = ES2.LoadList<int>("purchase?tag=cars");
         }
+        else
+        {
+            ES2.Save(boughtCars, "purchase?tag=cars");
+        }
 
         if(!ES2.Exists("adUnlockedChars"))
         {

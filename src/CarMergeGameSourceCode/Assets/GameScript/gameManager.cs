@@ -465,7 +465,7 @@ public class gameManager : MonoBehaviour
         fx.SetParent(coinUIFxSpawnLoc[curIndex]);
         fx.localScale = new Vector3(1f, 1f, 1f);
         TextMeshProUGUI fxLab = fx.GetChild(0).GetComponent<TextMeshProUGUI>();
-        fxLab.text = "+ " + amount;
+        fxLab.text = "- " + amount;
         
         while(tempCoin > coin)
         {
