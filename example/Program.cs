@@ -1,7 +1,6 @@
 // The start: builds the scene, then plays what is typed on standard input, a command a line, as the engine would
 // deliver it (see the README), until the input ends.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -67,12 +66,8 @@ public static class Program
             Console.WriteLine(g == null ? "no object " + name : "no method " + method + " on " + name);
             return;
         }
-        MethodInfo m = Method(target, method, args.Length);
-        object[] values = m.GetParameters().Select((p, i) => p.ParameterType == typeof(GameObject) ? Find(args[i]) : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-        Engine.Try(() =>
-        {
-            if(m.Invoke(target, values) is IEnumerator routine) ((MonoBehaviour)target).StartCoroutine(routine);
-        });
+        Engine.Call(target, method, Method(target, method, args.Length).GetParameters()
+            .Select((p, i) => p.ParameterType == typeof(GameObject) ? Find(args[i]) : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
     }
 
     static MethodInfo Method(object target, string name, int count) => target.GetType().GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length == count);

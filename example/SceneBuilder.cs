@@ -9,7 +9,7 @@ using TMPro;
 
 public static class SceneBuilder
 {
-    public static readonly List<int> adUnlockableCars = new List<int> { 5, 9, 14, 22 };
+    public static readonly int[] adUnlockableCars = { 5, 9, 14, 22 };
 
     public static void Build()
     {
@@ -22,137 +22,94 @@ public static class SceneBuilder
         Obj("gameServiceManager", null).AddComponent<gameServiceManager>();
         Camera cam = Add<Camera>("cam", null);
 
-        // prefabs, out of the scene
-        Transform coin = Add<Collider>("coin", null, false).transform;
-        Transform[] cops = Many(4, i => Add<Collider>(i == 0 ? "cop" : "cop" + i, null, false).transform);
-        Transform scoreFx = Fx("scoreFx");
-        Transform coinUIFx = Fx("coinUIFx");
+        GameObject manager = Obj("gameManager", null);
+        gameManager game = manager.AddComponent<gameManager>();
+        spawner spawner = manager.AddComponent<spawner>();
+        spawner.enabled = false;
+        game.feverScript = manager.AddComponent<fever>();
+        challengeManager challenges = game.challengeManagerScript = manager.AddComponent<challengeManager>();
+        game._speaker = spawner._speaker = manager.AddComponent<AudioSource>();
+        game.reviveSfx = game.rewardSfx = game.gameStartSfx = game.mysteryRewardSfx = game.highscoreSfx = new AudioClip();
+        game._cam = cam.transform;
+        game.adUnlockableCars = adUnlockableCars.ToList();
 
-        GameObject player = Obj("player", null);
-        Transform skins = Obj("skins", player.transform).transform;
+        // prefabs, out of the scene
+        spawner.coinPrefab = Add<Collider>("coin", null, false).transform;
+        spawner.copPrefab = Many(4, i => Add<Collider>(i == 0 ? "cop" : "cop" + i, null, false).transform);
+        game.scoreFx = Fx("scoreFx");
+        game.coinUIFx = Fx("coinUIFx");
+
+        game.player = Obj("player", null);
+        Transform skins = Obj("skins", game.player.transform).transform;
         Many(59, i => Add<MeshRenderer>("car" + i, skins, false));
-        Obj("siren", player.transform);
-        Transform damage = Obj("damage", player.transform).transform;
+        Obj("siren", game.player.transform);
+        Transform damage = Obj("damage", game.player.transform).transform;
         Obj("smoke", damage, false);
         Obj("fire", damage, false);
-        playerMovement movement = player.AddComponent<playerMovement>();
-        player.AddComponent<SingleJoystickPlayerController>();
+        playerMovement movement = game.player.AddComponent<playerMovement>();
+        movement.gameManagerScript = game;
+        game.player.AddComponent<SingleJoystickPlayerController>();
 
         Transform canvas = Obj("canvas", null).transform;
-        Transform gamePanel = Obj("gamePanel", canvas).transform;
-        TextMeshProUGUI gameScoreLabel = Label("gameScoreLabel", gamePanel, "0");
-        TextMeshProUGUI highScoreLabel = Label("highScoreLabel", gamePanel, "0");
-        TextMeshProUGUI coinLabel = Label("coinLabel", gamePanel, "0");
-        Transform coinUIFxSpawnLoc = Obj("coinUIFxSpawnLoc", gamePanel).transform;
-        Transform scoreFxSpawnLoc = Obj("scoreFxSpawnLoc", gamePanel).transform;
-        Image feverMeter = Add<Image>("feverMeter", gamePanel);
-        feverMeter.fillAmount = 0f;
-        TextMeshProUGUI feverLabel = Label("feverLabel", gamePanel, "FEVER");
-        feverLabel.color = Label("feverMultiplierLabel", feverLabel.transform).color = new Color(1f, 1f, 1f, 0f);
+        Transform gamePanel = (game.gamePanel = Obj("gamePanel", canvas)).transform;
+        game.gameScoreLabel = Label("gameScoreLabel", gamePanel, "0");
+        game.highScoreLabel = Label("highScoreLabel", gamePanel, "0");
+        game.scoreFxSpawnLoc = Obj("scoreFxSpawnLoc", gamePanel).transform;
+        game.feverScript.feverMeter = Add<Image>("feverMeter", gamePanel);
+        game.feverScript.feverMeter.fillAmount = 0f;
+        game.feverLabel = Label("feverLabel", gamePanel, "FEVER");
+        game.feverLabel.color = Label("feverMultiplierLabel", game.feverLabel.transform).color = new Color(1f, 1f, 1f, 0f);
         Image controlTut = Add<Image>("controlTut", gamePanel);
-        spriteAnimation tutAnimation = controlTut.gameObject.AddComponent<spriteAnimation>();
+        game.controlTut = controlTut.gameObject;
+        spriteAnimation tutAnimation = game.controlTut.AddComponent<spriteAnimation>();
         tutAnimation.img = controlTut;
         tutAnimation.imgs = Many(3, i => new Sprite { name = "hand" + i });
-        Transform hpMeter = Obj("hpMeter", gamePanel).transform;
-        Many(3, i => Add<Image>("hp" + i, hpMeter));
+        movement.hpMeter = Obj("hpMeter", gamePanel).transform;
+        Many(3, i => Add<Image>("hp" + i, movement.hpMeter));
         Image shopIndicator = Add<Image>("shopIndicator", gamePanel, false);
         shopIndicator.sprite = new Sprite { name = "badge" };
-        Obj("shopBtn", gamePanel);
-        GameObject joystick = Obj("joystick", gamePanel, false);
+        game.shopIndicator = shopIndicator.gameObject;
+        game.joystickController = new[] { Obj("joystick", gamePanel, false) };
 
+        challenges.goals = new[] { 0, 60, 50, 300, 0, 0, 180, 200, 1000 };
         Transform challengePanel = Obj("challengePanel", canvas).transform;
-        int[] goals = { 0, 60, 50, 300, 0, 0, 180, 200, 1000 };
-        TextMeshProUGUI[] challengeLabels = Many(goals.Length, id => goals[id] > 0 ? Label("challengeLabel" + id, challengePanel) : null);
+        challenges.labels = Many(9, id => challenges.goals[id] > 0 ? Label("challengeLabel" + id, challengePanel) : null);
 
-        Transform revivePanel = Obj("revivePanel", canvas, false).transform;
-        Image reviveBar = Add<Image>("reviveBar", revivePanel);
-        Obj("reviveBtn", revivePanel);
-        Obj("noThanksBtn", revivePanel);
+        game.revivePanel = Obj("revivePanel", canvas, false);
+        game.reviveBar = Add<Image>("reviveBar", game.revivePanel.transform);
 
-        Transform gameoverPanel = Obj("gameoverPanel", canvas, false).transform;
-        TextMeshProUGUI scoreLabel = Label("scoreLabel", gameoverPanel, "0");
-        TextMeshProUGUI gameoverCoinLabel = Label("coinLabel", gameoverPanel, "0");
-        Transform gameoverCoinUIFxSpawnLoc = Obj("coinUIFxSpawnLoc", gameoverPanel).transform;
-        GameObject gameoverGift = Obj("gameoverGift", gameoverPanel, false);
-        Obj("giftBtn", gameoverGift.transform);
-        Image shareBtnImage = Add<Image>("shareBtn", gameoverPanel);
-        foreach(string button in new[] { "restartBtn", "leaderboardBtn", "rateBtn", "publisherBtn" }) Obj(button, gameoverPanel);
+        Transform gameoverPanel = (game.gameoverPanel = Obj("gameoverPanel", canvas, false)).transform;
+        game.scoreLabel = new[] { Label("scoreLabel", gameoverPanel, "0") };
+        game.coinLabel = new[] { Label("coinLabel", gamePanel, "0"), Label("coinLabel", gameoverPanel, "0") };
+        game.coinUIFxSpawnLoc = new[] { Obj("coinUIFxSpawnLoc", gamePanel).transform, Obj("coinUIFxSpawnLoc", gameoverPanel).transform };
+        game.gameoverGift = Obj("gameoverGift", gameoverPanel, false);
+        game.shareBtnImage = Add<Image>("shareBtn", gameoverPanel);
 
-        Transform resumePanel = Obj("resumePanel", canvas, false).transform;
-        TextMeshProUGUI resumeLabel = Label("resumeLabel", resumePanel);
+        game.resumePanel = Obj("resumePanel", canvas, false);
+        game.resumeLabel = Label("resumeLabel", game.resumePanel.transform);
 
         Image mysteryBoxPanel = Add<Image>("mysteryBoxPanel", canvas, false);
         mysteryBoxPanel.enabled = false;
         mysteryBoxPanel.gameObject.AddComponent<Button>();
-        Transform mysteryBox = Obj("mysteryBox", mysteryBoxPanel.transform).transform;
-        mysteryBox.localPosition = new Vector3(-10f, 0f, 0f);
-        Add<Button>("mysteryBoxBtn", mysteryBox);
-        Transform mysteryBoxPos = Obj("mysteryBoxPos", mysteryBoxPanel.transform).transform;
-        GameObject mysteryCarBody = Obj("mysteryCarBody", mysteryBoxPanel.transform, false);
-        Many(59, i => Obj("car" + i, mysteryCarBody.transform, false));
-        Obj("closeBtn", mysteryBoxPanel.transform);
-
-        GameObject shareCanvas = Obj("shareCanvas", null, false);
-        Label("shareHighScoreLabel", shareCanvas.transform);
-        Label("shareScoreLabel", shareCanvas.transform);
-
-        GameObject manager = Obj("gameManager", null);
-        gameManager game = manager.AddComponent<gameManager>();
-        spawner spawner = manager.AddComponent<spawner>();
-        fever fever = manager.AddComponent<fever>();
-        challengeManager challenges = manager.AddComponent<challengeManager>();
-        AudioSource speaker = manager.AddComponent<AudioSource>();
-        spawner.enabled = false;
-
-        game._cam = cam.transform;
-        game.player = player;
-        game.scoreLabel = new[] { scoreLabel };
-        game.gameScoreLabel = gameScoreLabel;
-        game.scoreFx = scoreFx;
-        game.scoreFxSpawnLoc = scoreFxSpawnLoc;
-        game.highScoreLabel = highScoreLabel;
-        game.coinUIFx = coinUIFx;
-        game.coinUIFxSpawnLoc = new[] { coinUIFxSpawnLoc, gameoverCoinUIFxSpawnLoc };
-        game.coinLabel = new[] { coinLabel, gameoverCoinLabel };
-        game.feverLabel = feverLabel;
-        game.feverScript = fever;
-        game._speaker = speaker;
-        game.challengeManagerScript = challenges;
-        game.reviveSfx = game.rewardSfx = game.gameStartSfx = game.mysteryRewardSfx = game.highscoreSfx = new AudioClip();
-        game.gamePanel = gamePanel.gameObject;
-        game.revivePanel = revivePanel.gameObject;
-        game.reviveBar = reviveBar;
-        game.shopIndicator = shopIndicator.gameObject;
-        game.gameoverPanel = gameoverPanel.gameObject;
-        game.gameoverGift = gameoverGift;
-        game.controlTut = controlTut.gameObject;
-        game.resumeLabel = resumeLabel;
-        game.resumePanel = resumePanel.gameObject;
         game.mysteryBoxPanel = mysteryBoxPanel.gameObject;
-        game.mysteryBox = mysteryBox.gameObject;
-        game.mysteryBoxPos = mysteryBoxPos;
-        game.adUnlockableCars = new List<int>(adUnlockableCars);
-        game.mysteryCarBody = mysteryCarBody;
-        game.shareBtnImage = shareBtnImage;
-        game.shareCanvas = shareCanvas;
-        game.joystickController = new[] { joystick };
+        game.mysteryBox = Obj("mysteryBox", mysteryBoxPanel.transform);
+        game.mysteryBox.transform.localPosition = new Vector3(-10f, 0f, 0f);
+        Add<Button>("mysteryBoxBtn", game.mysteryBox.transform);
+        game.mysteryBoxPos = Obj("mysteryBoxPos", mysteryBoxPanel.transform).transform;
+        game.mysteryCarBody = Obj("mysteryCarBody", mysteryBoxPanel.transform, false);
+        Many(59, i => Obj("car" + i, game.mysteryCarBody.transform, false));
+
+        game.shareCanvas = Obj("shareCanvas", null, false);
+        Label("shareHighScoreLabel", game.shareCanvas.transform);
+        Label("shareScoreLabel", game.shareCanvas.transform);
 
         spawner.canPlayRadio = true;
-        spawner.copPrefab = cops;
-        spawner.coinPrefab = coin;
         spawner.spawnPoints = Points("spawnPoints", 4, 40f);
         spawner.coinSpawnPoints = Points("coinSpawnPoints", 6, 15f);
         spawner.maxCops = 4;
         spawner.maxCoins = 3;
         spawner.coinsPooled = 8;
         spawner.copSpawnSfx = Many(7, i => new AudioClip());
-        spawner._speaker = speaker;
-
-        fever.feverMeter = feverMeter;
-        challenges.goals = goals;
-        challenges.labels = challengeLabels;
-        movement.hpMeter = hpMeter;
-        movement.gameManagerScript = game;
 
         // the shop panel, off until the shop button opens it
         GameObject shopPanel = Obj("shop", null, false);
@@ -160,7 +117,7 @@ public static class SceneBuilder
         Many(59, i => Add<MeshRenderer>("car" + i, cars));
         shop shop = shopPanel.AddComponent<shop>();
         shop.scrollScript = shopPanel.AddComponent<ScrollSnapRect>();
-        shop.coinUIFx = coinUIFx;
+        shop.coinUIFx = game.coinUIFx;
         shop.coinUIFxSpawnLoc = Obj("coinUIFxSpawnLoc", shopPanel.transform).transform;
         shop.coinLabel = Label("coinLabel", shopPanel.transform, "0");
         shop.boughtCars = new List<int> { 0, 1 };
@@ -172,11 +129,10 @@ public static class SceneBuilder
         Label("adUnlockLabel", Obj("adUnlockBtnFace", shop.adUnlockBtn.transform).transform);
         shop.adCarEquipBtn = Obj("adCarEquipBtn", shopPanel.transform);
         shop.earnBtn = Obj("earnBtn", shopPanel.transform);
-        foreach(string button in new[] { "previousBtn", "nextBtn", "playBtn" }) Obj(button, shopPanel.transform);
         shop.btnSfx = Many(3, i => new AudioClip());
         shop.rewardSfx = shop.unlockSfx = new AudioClip();
         shop.bgColor = new[] { new Color(0.2f, 0.6f, 1f), new Color(1f, 0.8f, 0.2f) };
-        shop.adUnlockableChars = new List<int>(adUnlockableCars);
+        shop.adUnlockableChars = adUnlockableCars.ToList();
         shop._cam = cam;
         shop.fb_IOS = shop.fb_Android = "fb://page/publisher";
         shop.fb_default = "https://www.facebook.com/publisher";
