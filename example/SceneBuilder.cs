@@ -134,9 +134,9 @@ public static class SceneBuilder
         shop.bgColor = new[] { new Color(0.2f, 0.6f, 1f), new Color(1f, 0.8f, 0.2f) };
         shop.adUnlockableChars = adUnlockableCars.ToList();
         shop._cam = cam;
-        shop.fb_IOS = shop.fb_Android = "fb://page/publisher";
+        shop.fb_Android = "fb://page/publisher";
         shop.fb_default = "https://www.facebook.com/publisher";
-        shop.insta_IOS = shop.insta_Android = "instagram://user?username=publisher";
+        shop.insta_Android = "instagram://user?username=publisher";
         shop.insta_default = "https://www.instagram.com/publisher";
     }
 

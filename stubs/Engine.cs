@@ -18,21 +18,8 @@ namespace UnityEngine
         internal static bool loading;
         static Action build;
 
-        internal class Routine
-        {
-            public MonoBehaviour owner;
-            public string name;
-            public IEnumerator body;
-            public float left;
-            public bool realtime;
-        }
-
-        internal class Invoke
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public float next, repeat;
-        }
+        internal class Routine { public MonoBehaviour owner; public string name; public IEnumerator body; public float left; public bool realtime; }
+        internal class Invoke { public MonoBehaviour owner; public string method; public float next, repeat; }
 
         // starts the app anew: of an earlier run only the saves are left
         public static void Start(Action scene)

@@ -73,8 +73,6 @@ namespace UnityEngine
         // a destroyed object equals null, as in Unity
         public static bool operator ==(Object a, Object b) => a is null || a.destroyed ? b is null || b.destroyed : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object o) => base.Equals(o);
-        public override int GetHashCode() => base.GetHashCode();
     }
 
     public class GameObject : Object
@@ -114,6 +112,7 @@ namespace UnityEngine
             foreach(Component c in components.ToArray()) c.Kill();
             foreach(Transform t in transform.children.ToArray()) t.gameObject.Kill();
             transform.SetParent(null);
+            transform.destroyed = true;
         }
     }
 
