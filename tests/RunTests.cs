@@ -114,9 +114,11 @@ public class RunTests : SceneTest
         Assert.Equal(0, game.score);
         Program.Find("shop").SetActive(true);
         Engine.Step(0.1f);
+        gameManager before = game;
         Get<shop>("shop").equip();
         Get<shop>("shop").openGame();
         Loaded();
+        Assert.True(before == null);
         Assert.Equal("car1", game.activePlayerSkin.name);
     }
 
