@@ -28,7 +28,7 @@ public static class Program
                     Engine.Step(Engine.frame);
                     break;
                 case "wait" when words.Length > 1:
-                    Engine.Step(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    Engine.Try(() => Engine.Step(float.Parse(words[1], CultureInfo.InvariantCulture)));
                     break;
                 case "press" when words.Length > 1:
                     Engine.Press(words[1] == "left");
@@ -66,8 +66,8 @@ public static class Program
             Console.WriteLine(g == null ? "no object " + name : "no method " + method + " on " + name);
             return;
         }
-        Engine.Call(target, method, Method(target, method, args.Length).GetParameters()
-            .Select((p, i) => p.ParameterType == typeof(GameObject) ? Find(args[i]) : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+        Engine.Try(() => Engine.Call(target, method, Method(target, method, args.Length).GetParameters()
+            .Select((p, i) => p.ParameterType == typeof(GameObject) ? Find(args[i]) : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray()));
     }
 
     static MethodInfo Method(object target, string name, int count) => target.GetType().GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length == count);
