@@ -24,16 +24,22 @@ namespace UnityEngine
         // starts the app anew: of an earlier run only the saves are left
         public static void Start(Action scene)
         {
-            foreach(GameObject g in objects.Where(g => g.transform.parent is null).ToList()) Object.Destroy(g);
             routines.Clear();
             invokes.Clear();
-            DG.Tweening.Tween.all.Clear();
             Time.timeScale = 1f;
             Time.time = 0f;
             loading = false;
             errors = 0;
             Release();
             build = scene;
+            Load(true);
+        }
+
+        // destroys the scene's objects (all, or those not kept across loads) and builds it again
+        static void Load(bool all)
+        {
+            foreach(GameObject g in objects.Where(g => g.transform.parent is null && (all || !g.kept)).ToList()) Object.Destroy(g);
+            DG.Tweening.Tween.all.Clear();
             build();
         }
 
@@ -47,9 +53,7 @@ namespace UnityEngine
             if(loading)
             {
                 loading = false;
-                foreach(GameObject g in objects.Where(g => g.transform.parent is null && !g.kept).ToList()) Object.Destroy(g);
-                DG.Tweening.Tween.all.Clear();
-                build();
+                Load(false);
             }
             Time.deltaTime = frame * Time.timeScale;
             Time.time += Time.deltaTime;
