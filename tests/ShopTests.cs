@@ -90,6 +90,7 @@ public class ShopTests : SceneTest
         game.openMysteryBox();
         Engine.Step(1.1f);
         Assert.Equal(50, ES2.Load<int>("coin"));
+        Assert.Equal(0, ES2.Load<int>("challenge?tag=2") + ES2.Load<int>("challenge?tag=7"));
         Assert.Contains(30, Bought());
         Assert.Equal("car30", game.activePlayerSkin.name);
         Assert.True(game.mysteryCarBody.transform.GetChild(30).gameObject.activeSelf);

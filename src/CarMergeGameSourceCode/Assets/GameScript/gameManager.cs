@@ -448,9 +448,6 @@ public class gameManager : MonoBehaviour
         {
             shopIndicator.SetActive(false);
         }  
-
-        challengeManagerScript.saveProgress(2, amount);
-        challengeManagerScript.saveProgress(7, amount);  
         
         int curIndex = 0;
         for(int i = 0; i < coinUIFxSpawnLoc.Length; i++)
