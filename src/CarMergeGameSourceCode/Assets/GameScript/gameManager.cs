@@ -317,8 +317,8 @@ public class gameManager : MonoBehaviour
     bool canRevive()
     {
         bool status = false;
-        float curScore = (float) score;
-        float hScore = (float) highScore;
+        float curScore = score;
+        float hScore = highScore;
 
         float percent = curScore/hScore * 100;
         if(percent >= 20)
@@ -343,8 +343,7 @@ public class gameManager : MonoBehaviour
             score += amount;
             challengeManagerScript.saveProgress(3, amount);
             challengeManagerScript.saveProgress(8, amount);
-            TextMeshProUGUI[] scoreLab = scoreLabel;
-            foreach(TextMeshProUGUI a in scoreLab)
+            foreach(TextMeshProUGUI a in scoreLabel)
             {
                 a.text = score + string.Empty;
             }
@@ -430,8 +429,7 @@ public class gameManager : MonoBehaviour
         {
             yield return new WaitForSeconds(0.01f);
             tempCoin++;
-            TextMeshProUGUI[] coinLabs = coinLabel;
-            foreach(TextMeshProUGUI a in coinLabs)
+            foreach(TextMeshProUGUI a in coinLabel)
             {
                 a.text = tempCoin + string.Empty;
             }
@@ -468,8 +466,7 @@ public class gameManager : MonoBehaviour
         {
             yield return new WaitForSeconds(0.01f);
             tempCoin--;
-            TextMeshProUGUI[] coinLabs = coinLabel;
-            foreach(TextMeshProUGUI a in coinLabs)
+            foreach(TextMeshProUGUI a in coinLabel)
             {
                 a.text = tempCoin + string.Empty;
             }
