@@ -98,7 +98,7 @@ public class spawner : MonoBehaviour
         int i = Random.Range(0, spawnPoints.childCount);
         Vector3 _spawnPos = spawnPoints.GetChild(i).position;
         _spawnPos.y = 0f;
-        Transform _spawnedCopInPool = PoolBoss.SpawnInPool(copPrefab[id], _spawnPos, Quaternion.identity);
+        PoolBoss.SpawnInPool(copPrefab[id], _spawnPos, Quaternion.identity);
     }
 
     public void spawnCoin()
@@ -112,20 +112,20 @@ public class spawner : MonoBehaviour
         Vector3 _spawnPos = coinSpawnPoints.GetChild(i).position;
         _spawnPos.y = 0f;
 
-        for (int z = 1, c = 0; c < z; ++c)
+        for (int coinsPerSpawn = 1, c = 0; c < coinsPerSpawn; ++c)
         {
             if (PoolBoss.PoolItemInfoByName(coinPrefab.name).SpawnedClones.Count < coinsPooled)
             {
                 Transform _spawnedCoinInPool = PoolBoss.SpawnInPool(coinPrefab, _spawnPos, Quaternion.Euler(0f, Random.Range(0, 360), 0f));
 
-                if (c > z / 2)
+                if (c > coinsPerSpawn / 2)
                 {
-                    _spawnedCoinInPool.DOMoveX(_spawnedCoinInPool.transform.position.x + c / 2 * 5, 0f);
-                    _spawnedCoinInPool.DOMoveZ(_spawnedCoinInPool.transform.position.z + c / 2 * 5, 0f);
+                    _spawnedCoinInPool.DOMoveX(_spawnedCoinInPool.position.x + c / 2 * 5, 0f);
+                    _spawnedCoinInPool.DOMoveZ(_spawnedCoinInPool.position.z + c / 2 * 5, 0f);
                 }
                 else
                 {
-                    _spawnedCoinInPool.DOMoveX(_spawnedCoinInPool.transform.position.x + c * 5, 0f);
+                    _spawnedCoinInPool.DOMoveX(_spawnedCoinInPool.position.x + c * 5, 0f);
                 }
 
             }
