@@ -78,8 +78,8 @@ public class shop : MonoBehaviour
     {
         earnBtn.SetActive(true);
 
-        buyBtn.gameObject.SetActive(false);
-        equipBtn.gameObject.SetActive(false);
+        buyBtn.SetActive(false);
+        equipBtn.SetActive(false);
         fbBtn.SetActive(false);
         instaBtn.SetActive(false);
         adUnlockBtn.SetActive(false);
@@ -133,7 +133,7 @@ public class shop : MonoBehaviour
         }
         else
         {
-            buyBtn.gameObject.SetActive(true);
+            buyBtn.SetActive(true);
             _cam.backgroundColor = bgColor[0];
         }
     }
